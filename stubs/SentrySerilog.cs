@@ -1,0 +1,71 @@
+// Stand-in for the Sentry.Serilog package, which this machine's NuGet does not serve: it fills the
+// options, initialises the Sentry SDK with them and hands each Serilog event on to the SDK.
+using Sentry;
+using Sentry.Serilog;
+using Serilog.Configuration;
+using Serilog.Core;
+using Serilog.Events;
+using System;
+
+namespace Sentry.Serilog
+{
+    public class SentrySerilogOptions : SentryOptions
+    {
+        public LogEventLevel MinimumBreadcrumbLevel { get; set; }
+        public LogEventLevel MinimumEventLevel { get; set; }
+    }
+
+    /// <summary>
+    /// Events at or above MinimumEventLevel go to Sentry as events, those at or above
+    /// MinimumBreadcrumbLevel as breadcrumbs. Disposed with the logger, it disposes the SDK so it flushes.
+    /// </summary>
+    internal class SentrySink : ILogEventSink, IDisposable
+    {
+        // Indexed by LogEventLevel: Verbose, Debug, Information, Warning, Error, Fatal.
+        private static readonly SentryLevel[] EventLevels =
+            { SentryLevel.Debug, SentryLevel.Debug, SentryLevel.Info, SentryLevel.Warning, SentryLevel.Error, SentryLevel.Fatal };
+        private static readonly BreadcrumbLevel[] BreadcrumbLevels =
+            { BreadcrumbLevel.Debug, BreadcrumbLevel.Debug, BreadcrumbLevel.Info, BreadcrumbLevel.Warning, BreadcrumbLevel.Error, BreadcrumbLevel.Fatal };
+
+        private readonly SentrySerilogOptions _options;
+        private readonly IDisposable _sdk;
+
+        public SentrySink(SentrySerilogOptions options)
+        {
+            _options = options;
+            _sdk = SentrySdk.Init(options);
+        }
+
+        public void Emit(LogEvent logEvent)
+        {
+            var message = logEvent.RenderMessage();
+
+            if (logEvent.Level >= _options.MinimumEventLevel)
+                SentrySdk.CaptureEvent(new SentryEvent(logEvent.Exception)
+                {
+                    Message = message,
+                    Level = EventLevels[(int)logEvent.Level]
+                });
+
+            if (logEvent.Level >= _options.MinimumBreadcrumbLevel)
+                SentrySdk.AddBreadcrumb(message, level: BreadcrumbLevels[(int)logEvent.Level]);
+        }
+
+        public void Dispose() => _sdk.Dispose();
+    }
+}
+
+namespace Serilog
+{
+    public static class SentrySinkExtensions
+    {
+        public static LoggerConfiguration Sentry(
+            this LoggerSinkConfiguration loggerConfiguration,
+            Action<SentrySerilogOptions> configure)
+        {
+            var options = new SentrySerilogOptions();
+            configure(options);
+            return loggerConfiguration.Sink(new SentrySink(options));
+        }
+    }
+}
