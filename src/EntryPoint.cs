@@ -76,29 +76,29 @@ namespace Plugin
         private static void InitializeLogger()
         {
             Log.Logger = new LoggerConfiguration()
-                .WriteTo.Sentry(item =>
+                .WriteTo.Sentry(options =>
                     {
-                        item.Dsn = SentryDsn;
+                        options.Dsn = SentryDsn;
 
                         // Sends user-identifying data along with events.
-                        item.SendDefaultPii = true;
-                        item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
-                        item.MaxBreadcrumbs = 100;
+                        options.SendDefaultPii = true;
+                        options.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+                        options.MaxBreadcrumbs = 100;
 
-                        item.Environment = ReleaseType;
-                        item.Release = ReleaseVersion;
+                        options.Environment = ReleaseType;
+                        options.Release = ReleaseVersion;
 
                         // Information and above become breadcrumbs; only Warning and above are
                         // sent as events.
-                        item.MinimumBreadcrumbLevel = LogEventLevel.Information;
-                        item.MinimumEventLevel = LogEventLevel.Warning;
+                        options.MinimumBreadcrumbLevel = LogEventLevel.Information;
+                        options.MinimumEventLevel = LogEventLevel.Warning;
 
-                        item.DefaultTags.Add("ProjectName", ProjectName);
-                        item.DefaultTags.Add("SourceName", SourceName);
-                        item.DefaultTags.Add("ReleaseVersion", ReleaseVersion);
-                        item.DefaultTags.Add("ReleaseType", ReleaseType);
+                        options.DefaultTags.Add("ProjectName", ProjectName);
+                        options.DefaultTags.Add("SourceName", SourceName);
+                        options.DefaultTags.Add("ReleaseVersion", ReleaseVersion);
+                        options.DefaultTags.Add("ReleaseType", ReleaseType);
 
-                        AddIikoTags(item);
+                        AddIikoTags(options);
                     })
                 .Enrich.WithProperty("ProjectName", ProjectName)
                 .Enrich.WithProperty("SourceName", SourceName)
@@ -112,15 +112,15 @@ namespace Plugin
         /// Tags every Sentry event with the host terminal and restaurant, so reports can be traced
         /// to one terminal.
         /// </summary>
-        private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions item)
+        private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions options)
         {
             var terminal = PluginContext.Operations.GetHostTerminal();
-            item.DefaultTags.Add("TerminalId", terminal.Id.ToString());
-            item.DefaultTags.Add("TerminalName", terminal.Name);
+            options.DefaultTags.Add("TerminalId", terminal.Id.ToString());
+            options.DefaultTags.Add("TerminalName", terminal.Name);
 
             var restaurant = PluginContext.Operations.GetHostRestaurant();
-            item.DefaultTags.Add("RestaurantName", restaurant.Name);
-            item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
+            options.DefaultTags.Add("RestaurantName", restaurant.Name);
+            options.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
         }
 
         #endregion
